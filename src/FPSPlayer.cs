@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class FPSPlayer : MonoBehaviour {
+
+	public float hitPoints = 100;
+	public float maximumHitPoints = 100;
+	public bool dead;
+
+	public void ApplyDamage (float damage)
+	{
+		if(dead)
+			return;
+		hitPoints -= damage;
+		if(hitPoints <= 0)
+		{
+			hitPoints = 0;
+			dead = true;
+			LevelControl.instance.GameStatusChange(GameStatus.Failed);
+		}
+	}
+}

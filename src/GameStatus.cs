@@ -1,0 +1,10 @@
+public enum GameStatus {
+	defaultStatus,
+	Playing,
+	Resume,
+	Pause,
+	Restart,
+	Delay,
+	Clear,
+	Failed
+}

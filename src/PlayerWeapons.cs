@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PlayerWeapons : MonoBehaviour {
+
+	public GameObject[] weaponOrder;
+	public int currentWeapon;
+}
