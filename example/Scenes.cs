@@ -25,7 +25,7 @@ public static class Scenes
 		var g = new GameObject(name);
 		g.SetActive(active);
 		if (parent) g.transform.parent = parent.transform;
-		g.transform.position = new Vector3(x, y, z);
+		g.transform.localPosition = new Vector3(x, y, z);
 		return g;
 	}
 
@@ -245,7 +245,7 @@ public static class Scenes
 
 		var enemies = Obj("Enemies");
 		var enemy = Obj("EnemySoldier", enemies, true, 0, 0, 14);
-		var ai = Obj("AI", enemy, true, 0, 0, 14);
+		var ai = Obj("AI", enemy);
 		ai.layer = 9;
 		ai.AddComponent<Animator>();
 		ai.AddComponent<AnimationController>();
@@ -254,13 +254,13 @@ public static class Scenes
 		ai.AddComponent<CharacterDamage>();
 		var enemyAI = ai.AddComponent<EnemyAI>();
 		enemyAI.mask = 1 << 9;
-		enemyAI.seenDetection = Obj("Eyes", ai, true, 0, 1.6f, 14).transform;
-		var head = Obj("Head", ai, true, 0, 1.8f, 14).AddComponent<BoxCollider>();
+		enemyAI.seenDetection = Obj("Eyes", ai, true, 0, 1.6f).transform;
+		var head = Obj("Head", ai, true, 0, 1.8f).AddComponent<BoxCollider>();
 		head.size = new Vector3(0.4f, 0.4f, 0.4f);
 		head.gameObject.layer = 9;
 		var attack = ai.AddComponent<EnemyAttack>();
 		attack.damage = 10;
-		attack.forward = Obj("Muzzle", ai, true, 0.2f, 1.4f, 14.6f).transform;
+		attack.forward = Obj("Muzzle", ai, true, 0.2f, 1.4f, 0.6f).transform;
 		attack.muzzle = Obj("MuzzleFlash", attack.forward.gameObject, false);
 		attack.bulletTracer = attack.forward.gameObject.AddComponent<ParticleEmitter>();
 		var drop = ai.AddComponent<ThrowWeapon>();
@@ -278,15 +278,15 @@ public static class Scenes
 			var point = Obj("Cover", points, true, 3 * side, 0, 10 + side);
 			point.AddComponent<LookAtTarget>().enabled = false;
 			point.GetComponent<LookAtTarget>().target = new[] { player.transform };
-			Obj("Safe", point, true, 3 * side, 0, 11 + side);
-			Obj("Fire", point, true, 2 * side, 0, 9 + side);
+			Obj("Safe", point, true, side, 0, 1);
+			Obj("Fire", point, true, -side, 0, -1);
 		}
 
 		var handler = Obj("MissionHandler", null, true, 0, 0, 24).AddComponent<MissionCompletionHandler>();
 		handler.levelCounter = mission;
 		handler.trigger = true;
 		handler.Enemies = new[] { enemy };
-		handler.levelEnd = Obj("LevelEnd", handler.gameObject, false, 0, 0, 24);
+		handler.levelEnd = Obj("LevelEnd", handler.gameObject, false);
 		handler.missionStartInst = Say("start", "");
 		handler.missionCompleteInst = Say("complete", "");
 		var end = handler.gameObject.AddComponent<CapsuleCollider>();
@@ -338,6 +338,7 @@ public static class Scenes
 
 		var gameStart = Add<GameStartManger>("GameStart", null, false);
 		gameStart.gameObject.AddComponent<Animator>();
+		intro.GameStart = gameStart.gameObject;
 		gameStart.anim = intro.StartAnimationCam.AddComponent<Animator>();
 		gameStart.menu = Obj("IntroGUI", canvas);
 		gameStart.gamePlay = Obj("GamePlay", canvas, false);

@@ -150,7 +150,7 @@ namespace UnityEngine
 
 		public bool SetDestination(Vector3 point)
 		{
-			target = point;
+			target = new Vector3(point.x, transform.position.y, point.z);
 			hasPath = true;
 			return true;
 		}
@@ -170,8 +170,7 @@ namespace UnityEngine
 			transform.position += direction * step;
 			velocity = direction * (step / Time.deltaTime);
 			desiredVelocity = direction * speed;
-			var flat = new Vector3(direction.x, 0, direction.z);
-			if (flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
+			transform.rotation = Quaternion.LookRotation(direction);
 		}
 	}
 }
