@@ -275,11 +275,11 @@ public static class Scenes
 		var points = Obj("CoverPoints", cover.gameObject);
 		for (int side = -1; side <= 1; side += 2)
 		{
-			var point = Obj("Cover", points, true, 3 * side, 0, 10 + side);
+			var point = Obj("Cover", points, true, 3 + 3 * side, 0, 10.5f + 1.5f * side);
 			point.AddComponent<LookAtTarget>().enabled = false;
 			point.GetComponent<LookAtTarget>().target = new[] { player.transform };
-			Obj("Safe", point, true, side, 0, 1);
-			Obj("Fire", point, true, -side, 0, -1);
+			Obj("Safe", point, true, 0, 0, 1);
+			Obj("Fire", point, true, 0, 0, -1);
 		}
 
 		var handler = Obj("MissionHandler", null, true, 0, 0, 24).AddComponent<MissionCompletionHandler>();

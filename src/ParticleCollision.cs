@@ -4,7 +4,7 @@ public class ParticleCollision : MonoBehaviour {
 	public GameObject hitSpark;
 	
 	void OnParticleCollision(GameObject other) {
-		other.SendMessage("AppyDamage",10, SendMessageOptions.DontRequireReceiver);
+		other.SendMessage("ApplyDamage",10, SendMessageOptions.DontRequireReceiver);
 		RaycastHit hit;
 		
 		// Hits on the player get damage but no sparks; the spark spot is found by a ray of up to

@@ -70,9 +70,9 @@ public class SniperAI : MonoBehaviour {
 						}
 						
 					}
-				} else if (CanSeePlayer() && !isDead) {
-					GotActive();
 				}
+			} else if (CanSeePlayer() && !isDead) {
+				GotActive();
 			}
 		}
 	}

@@ -25,6 +25,7 @@ public abstract class GameTest
 
 	protected static void Play(int level)
 	{
+		PlayerPrefs.SetInt("currentLevel", 7);
 		StartGame();
 		Tap("MenuStartButton_Click");
 		Tap("selectLevel", "" + level);

@@ -175,12 +175,13 @@ public class MissionTests : GameTest
 	{
 		Play(1);
 		Tap("Skip");
+		PlayerPrefs.SetInt("currentLevel", 0);
 		GameScores scores = GameScores.instance;
 		scores.kills = 2;
 		scores.headshots = 1;
 		scores.fired = 4;
 		scores.hits = 2;
-		Host.Run(65);
+		scores.timeAtload -= 65;
 		LevelControl.instance.GameStatusChange(GameStatus.Clear);
 		Assert.True(Shown("CompletePanel"));
 		Assert.Equal("2", scores.CompletekillsText.text);

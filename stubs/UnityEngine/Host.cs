@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.Advertisements;
 
@@ -79,11 +80,15 @@ namespace UnityEngine
 			Broadcast("FixedUpdate");
 			Physics.UpdateTriggers();
 			Broadcast("Update");
-			foreach (Coroutine c in routines.ToArray()) Resume(c);
-			foreach (Timer t in timers.ToArray())
+			timers.RemoveAll(t => t.owner.destroyed);
+			var due = new List<KeyValuePair<float, object>>();
+			foreach (Coroutine c in routines) due.Add(new KeyValuePair<float, object>(c.wakeTime, c));
+			foreach (Timer t in timers)
+				if (Time.time + 1e-4f >= t.due) due.Add(new KeyValuePair<float, object>(t.due, t));
+			foreach (var entry in due.OrderBy(e => e.Key))
 			{
-				if (t.owner.destroyed) { timers.Remove(t); continue; }
-				if (Time.time + 1e-4f < t.due) continue;
+				var t = entry.Value as Timer;
+				if (t == null) { Resume((Coroutine)entry.Value); continue; }
 				if (t.repeat < 0) timers.Remove(t); else t.due += Math.Max(t.repeat, 0.02f);
 				Call(t.owner, t.method);
 			}

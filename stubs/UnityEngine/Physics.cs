@@ -150,7 +150,7 @@ namespace UnityEngine
 
 		public bool SetDestination(Vector3 point)
 		{
-			target = new Vector3(point.x, transform.position.y, point.z);
+			target = point;
 			hasPath = true;
 			return true;
 		}
@@ -170,7 +170,8 @@ namespace UnityEngine
 			transform.position += direction * step;
 			velocity = direction * (step / Time.deltaTime);
 			desiredVelocity = direction * speed;
-			transform.rotation = Quaternion.LookRotation(direction);
+			var flat = new Vector3(direction.x, 0, direction.z);
+			if (flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
 		}
 	}
 }
