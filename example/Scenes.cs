@@ -348,7 +348,7 @@ public static class Scenes
 		frequency.loading = Bar("FrequencyBar", radio);
 		frequency.startValue = 80;
 		frequency.finalValue = 120;
-		frequency.speed = 0.5f;
+		frequency.speed = 1;
 		var sniperCamera = Cam("SniperCamera", null);
 		sniperCamera.enabled = false;
 		sniperCamera.tag = "SniperCamera";
@@ -379,7 +379,8 @@ public static class Scenes
 			endScene.Heli = Obj("RescueHeli", null, false, 10, 0, 30);
 			endScene.Heli.AddComponent<AudioSource>().clip = Clip("heli_rotor");
 			endScene.Heli_Animator = endScene.Heli.AddComponent<Animator>();
-			endScene.runningSoldier = Add<NavMeshAgent>("RunningSoldier", null, false).gameObject;
+			endScene.runningSoldier = Obj("RunningSoldier", null, false, 10, 0, 20);
+			endScene.runningSoldier.AddComponent<NavMeshAgent>();
 			endScene.sittingSoldier = Obj("SittingSoldier", endScene.Heli);
 			endScene.reachPoint = Obj("ReachPoint", null, true, 10, 0, 28).transform;
 			endScene.seeFromPoint = Obj("SeeFromPoint", null, true, 20, 5, 20).transform;
