@@ -42,12 +42,16 @@ public class MissionTests : GameTest
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Same(env, Find("Env"));
 
-		Time.timeScale = 0.5f;
 		Tap("GotoMenu", "true");
-		Host.Run(0.2f);
+		Time.timeScale = 0.5f;
+		Time.fixedDeltaTime = 0.01f;
+		Host.Run(0.1f);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0.02f, Time.fixedDeltaTime);
 		Tap("MenuStartButton_Click");
 		Tap("selectLevel", "5");
 		Tap("MapPlay_click");
+		Time.timeScale = 0.5f;
 		Host.Run(0.3f);
 		Assert.Equal(6, Application.loadedLevel);
 		Assert.False(env);
