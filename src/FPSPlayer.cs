@@ -14,6 +14,12 @@ public class FPSPlayer : MonoBehaviour {
 		if(hitPoints <= 0)
 		{
 			hitPoints = 0;
+			// While a revive video is on offer the player waits at 0 behind the video dialog.
+			if(VideoAd.instance.show && !VideoAd.instance.videoRequested)
+			{
+				LevelControl.instance.VideoDialog(true);
+				return;
+			}
 			dead = true;
 			LevelControl.instance.GameStatusChange(GameStatus.Failed);
 		}

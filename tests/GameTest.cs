@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,7 @@ public abstract class GameTest
 		MyAudioSettings.background = MyAudioSettings.soundEffects = 1;
 		CameraClimber.canClimb = CameraClimber.climbNow = false;
 		DrinkPickup.canPlaceBomb = InputControl.isPickable = IndicatorDistance.isShowingMap = false;
+		typeof(MenuGUIManager).GetField("AdmobInterstitialIDCalled", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
 	protected static void StartGame()
@@ -31,6 +33,14 @@ public abstract class GameTest
 		Tap("selectLevel", "" + level);
 		Tap("MapPlay_click");
 		Host.Run(0.3f);
+	}
+
+	protected static FPSPlayer PlaySafely(int level)
+	{
+		Play(level);
+		Tap("Skip");
+		Object.DestroyImmediate(Find("EnemySoldier"));
+		return InputControl.instance.GetComponent<FPSPlayer>();
 	}
 
 	protected static void Tap(params string[] words) { Program.Command(words); }

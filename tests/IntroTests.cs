@@ -52,9 +52,8 @@ public class IntroTests : GameTest
 	[Fact]
 	public void StandUpRadioBriefingAndSniperShowHandControlBack()
 	{
-		Play(2);
+		PlaySafely(2);
 		GameStartManger start = StartScenceManager.instance.GameStart.GetComponent<GameStartManger>();
-		Tap("Skip");
 		Assert.Equal("", Instruction());
 		start.eyeSimulationEnded();
 		Assert.False(start.GetComponent<Animator>().enabled);

@@ -105,8 +105,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void HudFollowsTheWeaponStanceButtonsSilencerAndTimer()
 	{
-		Play(1);
-		Tap("Skip");
+		PlaySafely(2);
 		GUIUpdatePlayMode hud = GUIUpdatePlayMode.instance;
 		PlayerWeapons weapons = hud.playerWeapons;
 		Host.Run(0.4f);
