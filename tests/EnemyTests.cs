@@ -55,6 +55,9 @@ public class EnemyTests : GameTest
 		enemy.wayPoints = new GameObject[0];
 		Host.Run(1);
 		Assert.False(enemy.patrol || enemy.amIActive());
+		InputControl.instance.transform.position = ai.transform.position - new Vector3(0, 0, 1);
+		Host.Run(1);
+		Assert.True(enemy.amIActive());
 	}
 
 	[Fact]
