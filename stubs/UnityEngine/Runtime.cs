@@ -77,7 +77,6 @@ namespace UnityEngine
 	{
 		internal static System.Random generator = new System.Random(1);
 		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
-		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 	}
 
 	public static class PlayerPrefs
