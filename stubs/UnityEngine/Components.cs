@@ -13,8 +13,7 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public bool isPlaying = true;
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 	}
 
 	public class AudioClip : Object { }

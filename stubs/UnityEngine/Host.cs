@@ -27,7 +27,7 @@ namespace UnityEngine
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static int building;
-		public static int frameCount;
+		static int frameCount;
 		public static bool quit;
 		public static readonly List<string> log = new List<string>(), errors = new List<string>();
 
