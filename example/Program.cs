@@ -42,6 +42,11 @@ public static class Program
 			case "move":
 				InputControl.instance.moveY = float.Parse(arg, CultureInfo.InvariantCulture);
 				break;
+			case "send":
+				GameObject shown = GameObject.Find(arg);
+				if (shown && words.Length > 2) shown.SendMessage(words[2]);
+				else Console.WriteLine("no object " + arg + " on this screen");
+				break;
 			case "fire":
 				PlayerWeapons weapons = GUIUpdatePlayMode.instance.playerWeapons;
 				weapons.weaponOrder[weapons.currentWeapon].GetComponent<WeaponBehavior>().Fire();
@@ -55,6 +60,11 @@ public static class Program
 
 	static void Tap(string handler, string arg)
 	{
+		if (!Shown(handler, arg))
+		{
+			Console.WriteLine("no button " + handler + " on this screen");
+			return;
+		}
 		foreach (MonoBehaviour target in new MonoBehaviour[] { GUIEvents.instance, GUIlevelManager.instance })
 		{
 			MethodInfo method = target ? target.GetType().GetMethod(handler) : null;
@@ -64,7 +74,13 @@ public static class Program
 			catch (Exception e) { Debug.LogError(e.InnerException ?? e); }
 			return;
 		}
-		Console.WriteLine("no button " + handler + " on this screen");
+	}
+
+	static bool Shown(string handler, string arg)
+	{
+		foreach (Behaviour ui in UnityEngine.Object.FindObjectsOfType(typeof(Behaviour)))
+			if (ui is Button && ui.name == handler && ((Button)ui).interactable || ui is Image && ui.name == handler + " " + arg) return true;
+		return false;
 	}
 
 	static void Print()

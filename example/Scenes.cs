@@ -102,6 +102,8 @@ public static class Scenes
 		menu.soundOff = Add<Image>("SoundOff", menu.SettingsPanel).gameObject;
 		menu.musicOn = Add<Image>("MusicOn", menu.SettingsPanel).gameObject;
 		menu.musicOff = Add<Image>("MusicOff", menu.SettingsPanel).gameObject;
+		Add<Button>("MenuSound_click", menu.SettingsPanel);
+		Add<Button>("MenuMusic_click", menu.SettingsPanel);
 		Add<Button>("MenuBackButton_Click", menu.SettingsPanel);
 		menu.QuitPanel = Obj("QuitPanel", canvas, false);
 		Add<Button>("MenuQuitYes_click", menu.QuitPanel);
@@ -235,10 +237,10 @@ public static class Scenes
 		queue.instructions = new[] {
 			Say("start", "Mission " + mission + ": clear the area."), Say("complete", "Mission complete, well fought."),
 			Say("heli_1", "Bravo, we are closing in on the drop zone."), Say("heli_2", "Missile! Hold on!"),
-			Say("heli_fired", "We are hit! Going down!"), Say("ground_1", "Commando, do you copy? The base is ahead."),
+			Say("heli_fired", "We are hit! Going down!"), Say("ground_1", "Bravo, do you copy? The base is ahead."),
 			Say("ground_2", "A sniper covers the road. Stay low."), Say("what_to_do", "Clear the guards, then reach the gate."),
 			Say("explosive_material", "The explosive material is in the depot."), Say("all_bombs_planted", "All bombs planted. Get out!"),
-			Say("well_done", "Well done, commando. The heli is coming."), Say("coming_soon", "More missions coming soon.") };
+			Say("well_done", "Well done, soldier. The heli is coming."), Say("coming_soon", "More missions coming soon.") };
 		var ghqCommunication = Add<GHQCommunication>("GHQCommunication", ghq);
 		ghqCommunication.ground_instructions = new[] { Say("ground_1", ""), Say("ground_2", "") };
 		ghqCommunication.heli_instructions = new[] { Say("heli_1", ""), Say("heli_2", "") };
@@ -353,6 +355,7 @@ public static class Scenes
 		sniperCamera.enabled = false;
 		sniperCamera.tag = "SniperCamera";
 		sniperCamera.gameObject.AddComponent<Animator>();
+		sniperCamera.gameObject.AddComponent<GameStartManger>();
 
 		var restart = Add<LevelRestartManager>("LevelRestartManager");
 		restart.soldier = enemy;

@@ -25,9 +25,11 @@ public class AdTests : GameTest
 		Assert.False(AdMobCustom.instance.admobInsterstitialLoaded);
 		Host.Run(0.3f);
 		Tap("Skip");
+		Tap("Pause");
 		Tap("GotoMenu", "false");
 		Host.Run(1.5f);
 		Assert.True(Logged("ShowAllMenuAds"));
+		Tap("selectLevel", "1");
 		Host.log.Clear();
 		Tap("MapPlay_click");
 		Assert.True(Logged("StartApp interstitial shown"));
@@ -40,6 +42,7 @@ public class AdTests : GameTest
 		PlayerPrefs.SetInt("RemoveAds", 1);
 		Play(1);
 		Tap("Skip");
+		Tap("Pause");
 		Tap("GotoMenu", "true");
 		Host.Run(1.5f);
 		Assert.False(Find("RemovesAds_Click").GetComponent<Button>().interactable);
@@ -97,6 +100,7 @@ public class AdTests : GameTest
 		Assert.Equal(100, player.hitPoints);
 		Assert.Equal(3, PlayerPrefs.GetInt("DoneWatching"));
 		Host.Run(5);
+		Tap("Pause");
 		Tap("Restart");
 		Host.Run(0.2f);
 		Assert.False(VideoAd.instance.show);

@@ -65,21 +65,21 @@ public class IntroTests : GameTest
 		Host.Frame();
 		Assert.Equal("82.00 MHz", Find("Frequency").GetComponent<Text>().text);
 		Host.Run(1);
-		Assert.Equal("Commando, do you copy? The base is ahead.", Instruction());
+		Assert.Equal("Bravo, do you copy? The base is ahead.", Instruction());
 		Assert.False(Shown("RadioPanel"));
 		Assert.True(InputControl.instance.lockControls);
 		GameObject sniperCamera = GameObject.FindGameObjectWithTag("SniperCamera");
 		Assert.True(sniperCamera.GetComponent<Camera>().enabled);
 		GHQCommunication.instance.PauseGHQ(true);
 		Host.Run(5);
-		Assert.Equal("Commando, do you copy? The base is ahead.", Instruction());
+		Assert.Equal("Bravo, do you copy? The base is ahead.", Instruction());
 		GHQCommunication.instance.PauseGHQ(false);
 		Host.Run(5);
 		Assert.Equal("A sniper covers the road. Stay low.", Instruction());
 		Host.Run(20);
 		Assert.True(sniperCamera.GetComponent<Animator>().GetBool("sniperShow"));
-		start.sniperShowEnded();
-		Assert.False(InputControl.instance.lockControls);
+		Tap("send", "SniperCamera", "sniperShowEnded");
+		Assert.False(InputControl.instance.lockControls || sniperCamera.activeSelf);
 		Assert.Equal(GameStatus.Resume, LevelControl.instance.gameStatus);
 	}
 
@@ -95,7 +95,7 @@ public class IntroTests : GameTest
 		Assert.Same(end.bgMusic, PlaySound.audioEffect.clip);
 		Assert.False(end.audioListener.enabled);
 		Assert.True(end.sceneCamera.GetComponent<AudioListener>().enabled);
-		Assert.Equal("Well done, commando. The heli is coming.", Instruction());
+		Assert.Equal("Well done, soldier. The heli is coming.", Instruction());
 		Assert.Equal(GameStatus.defaultStatus, LevelControl.instance.gameStatus);
 		Assert.Equal(1, end.playerCamera.farClipPlane);
 		Assert.True(InputControl.instance.lockControls && end.Heli.GetComponent<AudioSource>().isPlaying);

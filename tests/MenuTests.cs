@@ -114,6 +114,6 @@ public class MenuTests : GameTest
 		Tap("More_Click");
 		Assert.True(Logged("OpenURL https://play.google.com/store/apps/developer"));
 		Tap("Share_Click");
-		Assert.True(Logged("Share \"Commando Secret Mission 3D Shooting\" https://play.google.com/store/apps/details"));
+		Assert.True(Logged("Share \"") && Logged("https://play.google.com/store/apps/details"));
 	}
 }

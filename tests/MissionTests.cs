@@ -29,6 +29,7 @@ public class MissionTests : GameTest
 		GameObject env = Find("Env");
 
 		Tap("Skip");
+		Tap("Pause");
 		Tap("GotoMenu", "true");
 		Host.Run(0.2f);
 		Assert.Equal(1, Application.loadedLevel);
@@ -42,6 +43,7 @@ public class MissionTests : GameTest
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Same(env, Find("Env"));
 
+		Tap("Pause");
 		Tap("GotoMenu", "true");
 		Time.timeScale = 0.5f;
 		Time.fixedDeltaTime = 0.01f;
@@ -84,6 +86,7 @@ public class MissionTests : GameTest
 		Assert.False(Shown("MapPanel") || IndicatorDistance.isShowingMap);
 
 		InputControl.instance.GetComponent<FPSPlayer>().dead = true;
+		Tap("Pause");
 		Tap("Restart");
 		Host.Run(0.2f);
 		Assert.Equal(2, Application.loadedLevel);
@@ -95,6 +98,8 @@ public class MissionTests : GameTest
 		LevelControl.instance.locked = true;
 		Tap("Pause");
 		Assert.Equal(GameStatus.Resume, LevelControl.instance.gameStatus);
+		LevelControl.instance.locked = false;
+		Tap("Pause");
 		Tap("GotoMenu", "false");
 		Host.Run(0.2f);
 		Assert.Equal(1, Application.loadedLevel);

@@ -135,7 +135,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+	public enum NavMeshPathStatus { PathComplete }
 
 	public class NavMeshAgent : Behaviour
 	{
