@@ -31,23 +31,40 @@ public static class Program
 	public static void Command(params string[] words)
 	{
 		string arg = words.Length > 1 ? words[1] : null;
+		float number;
+		KeyCode key;
+		bool read = float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+		string unread = "cannot read: " + string.Join(" ", words);
 		switch (words[0])
 		{
 			case "wait":
-				Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				if (read) Host.Run(number);
+				else Console.WriteLine(unread);
 				return;
 			case "key":
-				Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+				if (Enum.TryParse(arg, out key)) Host.PressKey(key);
+				else Console.WriteLine(unread);
 				return;
 			case "move":
-				InputControl.instance.moveY = float.Parse(arg, CultureInfo.InvariantCulture);
-				break;
+				if (!InputControl.instance) Console.WriteLine("no walk stick on this screen");
+				else if (!read) Console.WriteLine(unread);
+				else
+				{
+					InputControl.instance.moveY = number;
+					break;
+				}
+				return;
 			case "send":
 				GameObject shown = GameObject.Find(arg);
 				if (shown && words.Length > 2) shown.SendMessage(words[2]);
 				else Console.WriteLine("no object " + arg + " on this screen");
 				break;
 			case "fire":
+				if (!Shown("Fire", null))
+				{
+					Console.WriteLine("no button Fire on this screen");
+					return;
+				}
 				PlayerWeapons weapons = GUIUpdatePlayMode.instance.playerWeapons;
 				weapons.weaponOrder[weapons.currentWeapon].GetComponent<WeaponBehavior>().Fire();
 				break;
