@@ -255,7 +255,6 @@ public static class Scenes
 		capsule.center = new Vector3(0, 1, 0);
 		ai.AddComponent<CharacterDamage>();
 		var enemyAI = ai.AddComponent<EnemyAI>();
-		enemyAI.mask = 1 << 9;
 		enemyAI.seenDetection = Obj("Eyes", ai, true, 0, 1.6f).transform;
 		var head = Obj("Head", ai, true, 0, 1.8f).AddComponent<BoxCollider>();
 		head.size = new Vector3(0.4f, 0.4f, 0.4f);

@@ -30,13 +30,16 @@ public class AutoClimbStairs : MonoBehaviour {
 	}
 
 	void OnTriggerStay(Collider col){
-		// Forward input is held for any collider inside, not only the player.
-		InputControl.instance.moveY = 1f;
+		if(col.tag == "Player"){
+			InputControl.instance.moveY = 1f;
+		}
 	}
 
 	void OnTriggerExit(Collider col){
-		climbNow = false;
-		sml.rotationY = rotationY;
-		InputControl.instance.moveY = 0f;
+		if(col.tag == "Player"){
+			climbNow = false;
+			sml.rotationY = rotationY;
+			InputControl.instance.moveY = 0f;
+		}
 	}
 }

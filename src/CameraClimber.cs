@@ -131,9 +131,10 @@ public class CameraClimber : MonoBehaviour {
 
 	// left the trigger? no data needed
 	void OnTriggerExit(Collider col){
-		canClimb = false;
-		// Any collider leaving clears the player reference, not only the player.
-		player = null;
+		if(col.tag == "Player"){
+			canClimb = false;
+			player = null;
+		}
 	}
 
 	void OnTriggerStay(Collider col){

@@ -29,7 +29,7 @@ public class EnemyAI : MonoBehaviour
 		public float patrolSpeed = 2.0f;
 		public bool patrol = false;
 	
-		public LayerMask mask = 9;
+		public LayerMask mask = 1 << 9;
 		public GameObject[] wayPoints;
 		[HideInInspector]
 		public int index = 0;
@@ -243,11 +243,11 @@ public class EnemyAI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Polls every 0.02 s until the manager sets selectedPoint, which stays null while no point is
-	/// free.
+	/// Waits for its own search, then polls every 0.02 s while the manager's selectedPoint stays
+	/// null because no point is free.
 	/// </summary>
 	private IEnumerator UpdateCoverPoint(){
-		StartCoroutine(EnemiesCoverPointsManager.instance.GetClosestCoverPoint(Player.position));
+		yield return StartCoroutine(EnemiesCoverPointsManager.instance.GetClosestCoverPoint(Player.position));
 		// wait till value is set
 		while(EnemiesCoverPointsManager.instance.selectedPoint == null){yield return new WaitForSeconds(0.02f);}
 		
@@ -377,6 +377,10 @@ public class EnemyAI : MonoBehaviour
 		StartCoroutine("activateNeighbours",10);
 		if (colliderss) {
 			Destroy (colliderss);
+		}
+		if (coverPoint != null) {
+			coverPoint.occupied = false;
+			coverPoint = null;
 		}
 	}
 	

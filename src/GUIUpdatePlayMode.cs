@@ -38,13 +38,11 @@ public class GUIUpdatePlayMode : MonoBehaviour
 	void Start()
 	{
 			
-		// GetComponent's result here is discarded, so the fallback below always runs when no
-		// PlayerWeapons was assigned.
 		if(!playerWeapons)
 		{
 			GameObject obj = GameObject.FindGameObjectWithTag("gun");
 			
-			obj.GetComponent<PlayerWeapons>();
+			if(obj) playerWeapons = obj.GetComponent<PlayerWeapons>();
 			if(!playerWeapons)
 			{
 				playerWeapons = Camera.main.transform.GetComponent<CameraKick>().weaponObj.GetComponent<PlayerWeapons>();

@@ -76,11 +76,11 @@ public class GUIlevelManager : MonoBehaviour {
 		if(selectedLevelIndex == -1)
 			return null;
 
-		// Scene index is level+1; the method always returns null, so the progress slider never
-		// updates from it.
+		// Scene index is level+1.
 		LevelController.instance.LoadEnvPlusLevel(selectedLevelIndex+1);
 
-		return null;
+		level = LevelController.instance.loadingObj;
+		return level;
 	}
 
 }

@@ -31,6 +31,30 @@ public class EnemyTests : GameTest
 	}
 
 	[Fact]
+	public void SoldiersReachingRangeTogetherTakeTheirOwnCoverAndTheDeadFreeTheirs()
+	{
+		Play(1);
+		Tap("Skip");
+		GameObject first = Soldier();
+		var root = (GameObject)Object.Instantiate(Find("EnemySoldier"), Vector3.zero, Quaternion.identity);
+		GameObject second = root.transform.GetChild(0).gameObject;
+		Host.Frame();
+		first.transform.position = new Vector3(-1, 0, 8);
+		second.transform.position = new Vector3(1, 0, 8);
+		foreach (GameObject ai in new[] { first, second })
+		{
+			ai.GetComponent<EnemyAI>().GotActive();
+			ai.SendMessage("UpdateAI");
+		}
+		Host.Run(3);
+		CoverPoint[] points = EnemiesCoverPointsManager.instance.allPoints;
+		foreach (CoverPoint point in points)
+			Assert.Single(new[] { first, second }, ai => Vector3.Distance(point.Parent.position, ai.transform.position) < 1.5f);
+		second.GetComponent<CharacterDamage>().ApplyDamage(100);
+		Assert.Single(points, point => !point.occupied);
+	}
+
+	[Fact]
 	public void SoldierPatrolsWrappingItsWaypointsAndIdlesOutsidePlay()
 	{
 		Play(2);

@@ -98,8 +98,13 @@ public class WorldTests : GameTest
 		Play(2);
 		Tap("Skip");
 		Zone("Stairs", new Vector3(0, 0, 3)).AddComponent<AutoClimbStairs>();
+		var crate = new GameObject("Crate").AddComponent<BoxCollider>();
+		crate.transform.position = new Vector3(0.9f, 0, 3);
+		crate.size = new Vector3(0.3f, 1, 0.3f);
 		SmoothMouseLook look = Camera.main.transform.parent.GetComponent<SmoothMouseLook>();
 		look.rotationY = 10;
+		Host.Run(0.2f);
+		Assert.Equal(0, InputControl.instance.moveY);
 		Tap("move", "1");
 		Host.Run(0.4f);
 		Tap("move", "0");

@@ -251,7 +251,14 @@ namespace UnityEngine
 			bool more;
 			try { more = c.routine.MoveNext(); }
 			catch (Exception e) { LogException(e); more = false; }
-			if (!more) { c.done = true; routines.Remove(c); return; }
+			if (!more)
+			{
+				c.done = true;
+				routines.Remove(c);
+				foreach (Coroutine waiting in routines.ToArray())
+					if (waiting.waitingOn == c) Resume(waiting);
+				return;
+			}
 			c.waitingOn = c.routine.Current;
 			c.wakeFrame = frameCount + 1;
 			var wait = c.waitingOn as WaitForSeconds;
