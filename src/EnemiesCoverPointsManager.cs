@@ -32,33 +32,33 @@ public class EnemiesCoverPointsManager : MonoBehaviour {
 	public IEnumerator GetClosestCoverPoint(Vector3 pos){
 		// Reset first, so callers polling for a non-null value wait for this search.
 		selectedPoint = null;
-		CoverPoint temp = null;
+		CoverPoint closest = null;
 		foreach (CoverPoint point in allPoints){
 			if(!point.occupied){
-				if(temp == null){
-					temp = point;
+				if(closest == null){
+					closest = point;
 					// The current best is held occupied while scanning, so another search skips
 					// it.
-					temp.occupied = true;
+					closest.occupied = true;
 				}
-				if(Vector3.Distance(temp.Parent.position,pos) > Vector3.Distance(point.Parent.position,pos)){
-					temp.occupied = false;
-					temp = point;
-					temp.occupied = true;
+				if(Vector3.Distance(closest.Parent.position,pos) > Vector3.Distance(point.Parent.position,pos)){
+					closest.occupied = false;
+					closest = point;
+					closest.occupied = true;
 				}	
 			}
 			// Waits at least one frame per point to spread the scan.
 			yield return new WaitForSeconds(0f);
 		}
 		
-		if(temp == null){
+		if(closest == null){
 			// With no free point the search starts again, and selectedPoint stays null until a
 			// point frees up.
 			StartCoroutine(GetClosestCoverPoint(pos));
 		}else{
-			selectedPoint =temp;
+			selectedPoint =closest;
 			selectedPoint.occupied = true;
-			((LookAtTarget)selectedPoint.Parent.GetComponent<LookAtTarget>()).enabled = true;
+			selectedPoint.Parent.GetComponent<LookAtTarget>().enabled = true;
 		}
 	}
 }

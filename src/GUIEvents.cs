@@ -108,12 +108,12 @@ public class GUIEvents : MonoBehaviour {
 		else
 		{
 			VideoAd.instance.ShowVideo();
-			StartCoroutine(CheckVideoStatus1());
+			StartCoroutine(CheckAppTrackerVideoStatus());
 
 		}
 	}
 
-	IEnumerator CheckVideoStatus1()
+	IEnumerator CheckAppTrackerVideoStatus()
 	{
 		// Starts at 100 and steps once per frame: at 270 the failure text shows, at 300 the wait
 		// ends and the player is killed if no video was watched.

@@ -52,20 +52,20 @@ public class SniperAI : MonoBehaviour {
 							
 						// The aim point is 1.5 units below the player's pivot whichever of the two
 						// stands higher.
-						Vector3 temp = Player.position;
-						if(transform.position.y - temp.y > 0){
-							temp.y -= 1.5f;
-						} else if (transform.position.y - temp.y <= 0){
-								temp.y -= 1.5f;
+						Vector3 aimPoint = Player.position;
+						if(transform.position.y - aimPoint.y > 0){
+							aimPoint.y -= 1.5f;
+						} else if (transform.position.y - aimPoint.y <= 0){
+								aimPoint.y -= 1.5f;
 						}
 
 						// This distance is horizontal only, because the player's x and z are taken
 						// at the sniper's own height.
 						if(Vector3.Distance(transform.position, new Vector3(Player.position.x,transform.position.y,Player.position.z)) < 10) {
-							RotateTowards(temp);
+							RotateTowards(aimPoint);
 							GetComponent<EnemyAttack>().Fire(true);
 						} else {
-							transform.LookAt(temp);
+							transform.LookAt(aimPoint);
 							GetComponent<EnemyAttack>().Fire(false);
 						}
 						

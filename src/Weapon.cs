@@ -82,22 +82,22 @@ public class Weapon {
 	public void StoreFromPlayer(PlayerWeapons pw){
 	
 		// weaponIndex must be a valid index into weaponOrder.
-		WeaponBehavior temp = pw.weaponOrder[weaponIndex].GetComponent<WeaponBehavior>();
-		haveWeapon = temp.haveWeapon ? 1 : 0;
-		ammo = temp.ammo;
-		bulletsLeft = temp.bulletsLeft;
-		bulletsPerClip = temp.bulletsPerClip;
-		bulletsToReload = temp.bulletsToReload;
-		damage = temp.damage;
+		WeaponBehavior weaponBehavior = pw.weaponOrder[weaponIndex].GetComponent<WeaponBehavior>();
+		haveWeapon = weaponBehavior.haveWeapon ? 1 : 0;
+		ammo = weaponBehavior.ammo;
+		bulletsLeft = weaponBehavior.bulletsLeft;
+		bulletsPerClip = weaponBehavior.bulletsPerClip;
+		bulletsToReload = weaponBehavior.bulletsToReload;
+		damage = weaponBehavior.damage;
 	}
 	public void StoreIntoPlayer(PlayerWeapons pw){
-		WeaponBehavior temp = pw.weaponOrder[weaponIndex].GetComponent<WeaponBehavior>();
+		WeaponBehavior weaponBehavior = pw.weaponOrder[weaponIndex].GetComponent<WeaponBehavior>();
 		// Any value other than 1 counts as not owned.
-		temp.haveWeapon = haveWeapon==1;
-		temp.ammo = ammo;
-		temp.bulletsLeft = bulletsLeft;
-		temp.bulletsPerClip = bulletsPerClip;
-		temp.bulletsToReload = bulletsToReload;
-		temp.damage = damage;
+		weaponBehavior.haveWeapon = haveWeapon==1;
+		weaponBehavior.ammo = ammo;
+		weaponBehavior.bulletsLeft = bulletsLeft;
+		weaponBehavior.bulletsPerClip = bulletsPerClip;
+		weaponBehavior.bulletsToReload = bulletsToReload;
+		weaponBehavior.damage = damage;
 	}
 }
