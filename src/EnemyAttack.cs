@@ -126,7 +126,6 @@ public class EnemyAttack : MonoBehaviour {
 		// reduce count
 		bulletsLeft -= 1;
 		RaycastHit hit;
-		Vector3 dir = forward.position - Player.position;
 		// The shot follows forward's facing, not a line to the player, so it hits only if the
 		// muzzle points at them.
 		if (Physics.Raycast(forward.position, forward.forward, out hit, attackRange, mask)) {

@@ -85,7 +85,7 @@ public class GUIUpdatePlayMode : MonoBehaviour
 					txt_ammo.text = string.Empty;
 				
 			// Fill ratio, e.g. 15 of 30 bullets gives 0.5.
-			sldr_reload.value = (float)wb.bulletsLeft/(float)wb.bulletsToReload;
+			sldr_reload.value = (float)wb.bulletsLeft/wb.bulletsToReload;
 				
 			currentWeapon.sprite = Guns[playerWeapons.currentWeapon-1];
 				

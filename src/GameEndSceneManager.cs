@@ -54,7 +54,7 @@ public class GameEndSceneManager : MonoBehaviour {
 	{
 		sceneCamera.GetComponent<GUILayer>().enabled = true;
 		GameObject go = Instantiate(fadeObj,new Vector3(.5f,.5f,0), Quaternion.identity) as GameObject;
-		go.GetComponent<LevelLoadFade>().GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black,2f,false);
+		go.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black,2f,false);
 		// Waits 3 s so the 2 s fade to black finishes before the camera and soldiers are swapped.
 		Invoke("ChangeToFollowMode",3.0f);
 	}

@@ -50,7 +50,7 @@ public class GameScores : MonoBehaviour {
 	{
 		float accuracy = 0;
 		// Accuracy stays 0 when nothing was fired, so no division by zero.
-		if (fired>0){accuracy = (float)hits/(float)fired*100;}
+		if (fired>0){accuracy = (float)hits/fired*100;}
 
 		FailedkillsText.text =""+kills;
 		FailedheadshotsText.text =""+headshots;
@@ -69,7 +69,7 @@ public class GameScores : MonoBehaviour {
 	public void UpdateComplete()
 	{
 		float accuracy = 0;
-		if (fired>0){accuracy = (float)hits/(float)fired*100;}
+		if (fired>0){accuracy = (float)hits/fired*100;}
 		CompletekillsText.text =""+kills;
 		CompleteheadshotsText.text =""+headshots;
 		CompleteAccuracyText.text =""+accuracy+"%";

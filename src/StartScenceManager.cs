@@ -73,7 +73,7 @@ public class StartScenceManager : MonoBehaviour {
 		ending=true;
 		
 		GameObject obj = Instantiate(FadeIn, new Vector3(0.5f,0.5f,0), Quaternion.identity) as GameObject;
-		obj.GetComponent<LevelLoadFade>().GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 9, false);
+		obj.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 9, false);
 		Invoke("StartNow", 8);
 	}
 	public void StartNow(){
